@@ -23,7 +23,8 @@ static class Program
         // Must run early in Main. During install or update hooks, Velopack may exit the process
         // before the app starts.
         VelopackApp.Build()
-            .Run(loggerFactory.CreateLogger("Install"));
+            .SetLogger(new VelopackLogger(loggerFactory.CreateLogger("Install")))
+            .Run();
 
         var app = new App();
         app.InitializeComponent();

@@ -9,6 +9,8 @@ public partial class AboutSettingsPanel : CategoryPanelBase
     public AboutSettingsPanel()
     {
         InitializeComponent();
+
+        VersionLabel.Text = GetType().Assembly.GetName().Version?.ToString();
     }
 
     /// <summary>
