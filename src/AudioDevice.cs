@@ -2,7 +2,7 @@ using NAudio.CoreAudioApi;
 using NAudio.CoreAudioApi.Interfaces;
 using Serilog;
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Windows.Threading;
 
@@ -17,7 +17,7 @@ internal class AudioDevice : IAudioSessionEventsHandler
     private readonly ILogger _logger;
     private readonly MMDevice _device;
     private readonly Dispatcher _dispatcher;
-    private readonly Dictionary<string, AudioSessionControl> _sessions = new();
+    private readonly ConcurrentDictionary<string, AudioSessionControl> _sessions = new();
 
     public delegate void AudioSessionsChangedDelegate();
 
@@ -26,7 +26,7 @@ internal class AudioDevice : IAudioSessionEventsHandler
     public AudioDevice(MMDevice device)
     {
         _logger = Log.ForContext<AudioDevice>();
-        _dispatcher = Dispatcher.CurrentDispatcher;
+        _dispatcher = System.Windows.Application.Current.Dispatcher;
         _device = device;
         device.AudioSessionManager.AudioSessionControl.RegisterEventClient(this);
         // Subscribe before RefreshSessions so a session created during enumeration is still

@@ -1,7 +1,7 @@
 using NAudio.CoreAudioApi;
 using NAudio.CoreAudioApi.Interfaces;
 using Serilog;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Linq;
 
 namespace WorkIndicator;
@@ -14,7 +14,7 @@ internal class AudioWatcher : IMMNotificationClient
 {
     private readonly ILogger _logger = Log.ForContext<AudioWatcher>();
     private readonly MMDeviceEnumerator _deviceEnumerator = new();
-    private readonly Dictionary<string, AudioDevice> _inputDevices = new();
+    private readonly ConcurrentDictionary<string, AudioDevice> _inputDevices = new();
 
     public delegate void MicrophoneInUseChangedDelegate(bool microphoneInUse);
 
@@ -59,9 +59,9 @@ internal class AudioWatcher : IMMNotificationClient
     {
         _logger.Information("Device removed: {id}", deviceId);
 
-        // Removal callbacks also arrive for render devices that were never tracked. Remove is then
+        // Removal callbacks also arrive for render devices that were never tracked. TryRemove is then
         // a no-op, but the event still fires.
-        _inputDevices.Remove(deviceId);
+        _inputDevices.TryRemove(deviceId, out _);
 
         MicrophoneInUseChanged?.Invoke(MicrophoneInUse());
     }
@@ -86,6 +86,12 @@ internal class AudioWatcher : IMMNotificationClient
     void IMMNotificationClient.OnDeviceStateChanged(string deviceId, DeviceState newState)
     {
         _logger.Information("OnDeviceStateChanged: {deviceId} {newState}", deviceId, newState);
+
+        // A known device that is plugged back in or unplugged raises only this notification.
+        if (newState == DeviceState.Active)
+            ((IMMNotificationClient)this).OnDeviceAdded(deviceId);
+        else
+            HandleRemovedDevice(deviceId);
     }
 
     void IMMNotificationClient.OnDeviceAdded(string deviceId)
