@@ -19,8 +19,7 @@ class UsbService : NativeWindow, IDisposable
 
     internal UsbService()
     {
-        var cp = new CreateParams();
-        CreateHandle(cp);
+        CreateHandle(new CreateParams());
     }
 
     protected override void WndProc(ref Message msg)
