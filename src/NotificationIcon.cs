@@ -30,7 +30,7 @@ static class NotificationIcon
         var contextMenu = new ContextMenu();
         // Status can change outside the menu, for example in auto mode, so the IsChecked set at
         // creation goes stale. It is refreshed on every open.
-        contextMenu.Opened += HandleContextMenuOpening;
+        contextMenu.Opened += HandleContextMenuOpened;
 
         AddStatusMenuItem(contextMenu, Properties.Resources.StatusAuto, Status.Auto);
         AddStatusMenuItem(contextMenu, Properties.Resources.StatusFree, Status.Free);
@@ -77,7 +77,7 @@ static class NotificationIcon
         categoryWindow.ShowDialog();
     }
 
-    private static void HandleContextMenuOpening(object sender, RoutedEventArgs e)
+    private static void HandleContextMenuOpened(object sender, RoutedEventArgs e)
     {
         foreach (var item in StatusMenuItems)
         {
